@@ -1,0 +1,20 @@
+using System.ServiceModel;
+
+namespace KactusDiscovery
+{
+    /// <summary>
+    /// Builds the WCF channel to the application server. valueA is the server's address as
+    /// host:port and valueB the service's name; the channel goes over net.tcp, which carries the
+    /// sessions that the contract requires.
+    /// </summary>
+    public class ServiceWrapper<T>
+    {
+        public T Channel { get; private set; }
+
+        public ServiceWrapper(string valueA, string valueB)
+        {
+            ChannelFactory<T> factory = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.None), new EndpointAddress("net.tcp://" + valueA + "/" + valueB));
+            this.Channel = factory.CreateChannel();
+        }
+    }
+}
