@@ -17,11 +17,18 @@ namespace KAcEspecWCF
 
         public static void Main(string[] args)
         {
-            ServiceHost host = new ServiceHost(typeof(KAcEspecWCFService));
-            host.AddServiceEndpoint(typeof(IKAcEspecWCF), new NetTcpBinding(SecurityMode.None), "net.tcp://localhost:" + args[0] + "/KAcEspecWCF");
-            host.Open();
-            Console.WriteLine("KAcEspecWCF en net.tcp://localhost:" + args[0] + "/KAcEspecWCF");
+            ServiceHost host = Abrir("localhost:" + args[0]);
+            Console.WriteLine("KAcEspecWCF en " + host.Description.Endpoints[0].Address);
             Thread.Sleep(Timeout.Infinite);
+        }
+
+        /// <summary>Opens a host that serves the contract at net.tcp://{direccion}/KAcEspecWCF.</summary>
+        public static ServiceHost Abrir(string direccion)
+        {
+            ServiceHost host = new ServiceHost(typeof(KAcEspecWCFService));
+            host.AddServiceEndpoint(typeof(IKAcEspecWCF), new NetTcpBinding(SecurityMode.None), "net.tcp://" + direccion + "/KAcEspecWCF");
+            host.Open();
+            return host;
         }
 
         private void ValidarSesion()

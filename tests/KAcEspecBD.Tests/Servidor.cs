@@ -1,9 +1,7 @@
 using System;
 using System.ServiceModel;
 using KAcEspecBD;
-using KAcEspecBD.ServiceReference;
 using KAcEspecWCF;
-using Xunit;
 
 namespace KAcEspecBD.Tests
 {
@@ -19,15 +17,7 @@ namespace KAcEspecBD.Tests
         protected Servidor(int puerto)
         {
             direccion = "localhost:" + puerto;
-            host = Abrir();
-        }
-
-        private ServiceHost Abrir()
-        {
-            ServiceHost nuevo = new ServiceHost(typeof(KAcEspecWCFService));
-            nuevo.AddServiceEndpoint(typeof(IKAcEspecWCF), new NetTcpBinding(SecurityMode.None), "net.tcp://" + direccion + "/KAcEspecWCF");
-            nuevo.Open();
-            return nuevo;
+            host = KAcEspecWCFService.Abrir(direccion);
         }
 
         protected KAcEspec Conectar(string usuario = "usuario")
@@ -44,7 +34,7 @@ namespace KAcEspecBD.Tests
         protected void Reiniciar()
         {
             host.Close();
-            host = Abrir();
+            host = KAcEspecWCFService.Abrir(direccion);
         }
 
         public void Dispose()
