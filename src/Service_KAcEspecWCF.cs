@@ -118,8 +118,10 @@ namespace KAcEspecBD
         /// <summary>
         /// Failover pattern used by several members. FaultException is caught before
         /// CommunicationException because it derives from it. A server-side fault is passed back as
-        /// a COM error and is not retried. A transport or timeout error reconnects, logs in again,
-        /// and retries exactly once. An exception from the retry goes out unwrapped.
+        /// a COM error and is not retried. A transport error reconnects, logs in again, and retries
+        /// exactly once. An exception from the retry goes out unwrapped. AS_GetRecords retries a
+        /// timeout the same way; here the delta may already have been applied, so a timeout is
+        /// reported with the inactivity message.
         /// </summary>
         public object AS_ApplyUpdates(string ProviderName, object Delta, int MaxErrors, out int ErrorCount, ref object OwnerData)
         {
@@ -156,18 +158,9 @@ namespace KAcEspecBD
                     return rt2;
                 }
             }
-            catch (System.TimeoutException)
+            catch (System.TimeoutException TimeoutException)
             {
-                InicializaServer();
-                object rt2 = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                if (rt2 == null)
-                {
-                    return System.DBNull.Value;
-                }
-                else
-                {
-                    return rt2;
-                }
+                throw new COMException(TimeoutException.GetType().FullName + this.Message);
             }
             catch (Exception exception)
             {
@@ -637,9 +630,9 @@ namespace KAcEspecBD
         }
 
         /// <summary>
-        /// EjecutarSQL retries once after a reconnect for both communication errors and timeouts.
-        /// The input is cast again in each handler because the try-block variables are out of scope
-        /// there.
+        /// EjecutarSQL retries once after a reconnect for communication errors. A timeout is not
+        /// retried, since the statement may already have run on the server. The input is cast again
+        /// in the handler because the try-block variables are out of scope there.
         /// </summary>
         public int EjecutarSQL(object pDataIN, out object pDataOUT, out string pStError)
         {
@@ -668,14 +661,9 @@ namespace KAcEspecBD
                 pDataOUT = mDataOut;
                 return rt; /* codigo de servidor */
             }
-            catch (System.TimeoutException)
+            catch (System.TimeoutException TimeoutException)
             {
-                InicializaServer();
-                object[] mData = (object[])pDataIN;
-                object[] mDataOut;
-                int rt = com.EjecutarSQL(mData, out mDataOut, out pStError);
-                pDataOUT = mDataOut;
-                return rt; /* codigo de servidor */
+                throw new COMException(TimeoutException.GetType().FullName + "  " + this.Message);
             }
             catch (Exception exception)
             {

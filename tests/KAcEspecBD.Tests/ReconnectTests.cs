@@ -12,15 +12,22 @@ namespace KAcEspecBD.Tests
         public ReconnectTests() : base(18532) { }
 
         [Fact]
-        public void EjecutarSQLReconnectsLogsInAgainAndRetries()
+        public void EjecutarSQLAndAS_ApplyUpdatesDoNotRunAgainAfterATimeout()
         {
             KAcEspec kacespec = Conectar();
             Reiniciar();
             object dataOut;
             string error;
+            COMException sql = Assert.Throws<COMException>(() => kacespec.EjecutarSQL(new object[] { "INSERT" }, out dataOut, out error));
+            Assert.Equal(typeof(System.TimeoutException).FullName + "  El tiempo de inactividad ha sido superado, por favor ingrese nuevamente", sql.Message);
+            kacespec.Dispose();
 
-            Assert.Equal(1, kacespec.EjecutarSQL(new object[] { "SELECT 1" }, out dataOut, out error));
-            Assert.Equal(new object[] { "SELECT 1" }, (object[])dataOut);
+            kacespec = Conectar();
+            Reiniciar();
+            int errorCount;
+            object ownerData = null;
+            COMException delta = Assert.Throws<COMException>(() => kacespec.AS_ApplyUpdates("Proveedor", "delta", 0, out errorCount, ref ownerData));
+            Assert.Equal(typeof(System.TimeoutException).FullName + "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente", delta.Message);
             kacespec.Dispose();
         }
 
@@ -62,10 +69,11 @@ namespace KAcEspecBD.Tests
         {
             KAcEspec kacespec = Conectar("");
             Reiniciar();
-            object dataOut;
-            string error;
+            int recsOut;
+            object parametros = null;
+            object ownerData = null;
 
-            COMException excepcion = Assert.Throws<COMException>(() => kacespec.EjecutarSQL(new object[] { "SELECT 1" }, out dataOut, out error));
+            COMException excepcion = Assert.Throws<COMException>(() => kacespec.AS_GetRecords("Proveedor", -1, out recsOut, 0, "SELECT 1", ref parametros, ref ownerData));
             Assert.Equal("Usuario vacio", excepcion.Message);
             kacespec.Dispose();
         }
