@@ -84,7 +84,11 @@ namespace KAcEspecBD
             g_valueA = valueA;
             g_valueB = valueB;
             // The endpoint arguments are passed through to the wrapper as they are. Any earlier
-            // channel is replaced here without being closed.
+            // channel is aborted and replaced here.
+            if (this.com != null)
+            {
+                ((ICommunicationObject)this.com).Abort();
+            }
             this.com = new KactusDiscovery.ServiceWrapper<IKAcEspecWCF>(valueA, valueB).Channel;
         }
 
