@@ -14,7 +14,7 @@ namespace KAcEspecBD
     [Guid("7A5CC45A-EF93-4551-A551-5C878B0CC0A9")]
     public interface IKAcEspec
     {
-        void Set_Appserver(string valueA, string valueB);
+        void Set_Appserver(string direccion, string servicio);
         /// <summary>
         /// The server's status code is returned unchanged. InicializaServer treats a result of 1 as
         /// a failed login.
@@ -56,8 +56,8 @@ namespace KAcEspecBD
         /// The endpoint arguments are kept so a reconnect can build the channel again without the
         /// caller.
         /// </summary>
-        private string g_valueA;
-        private string g_valueB;
+        private string g_direccion;
+        private string g_servicio;
     
         
         public KAcEspec()
@@ -73,23 +73,23 @@ namespace KAcEspecBD
         /// </summary>
         private void InicializaServer()
         {
-            Set_Appserver(this.g_valueA, this.g_valueB);
+            Set_Appserver(this.g_direccion, this.g_servicio);
             if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
             {
                 throw new COMException(g_Txterror);
             }
         }
-        public void Set_Appserver(string valueA, string valueB)
+        public void Set_Appserver(string direccion, string servicio)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
+            g_direccion = direccion;
+            g_servicio = servicio;
             // The endpoint arguments are passed through to the wrapper as they are. Any earlier
             // channel is aborted and replaced here.
             if (this.com != null)
             {
                 ((ICommunicationObject)this.com).Abort();
             }
-            this.com = new KactusDiscovery.ServiceWrapper<IKAcEspecWCF>(valueA, valueB).Channel;
+            this.com = new KactusDiscovery.ServiceWrapper<IKAcEspecWCF>(direccion, servicio).Channel;
         }
 
         private void OnChannelFaulted(object sender, EventArgs e)
