@@ -204,7 +204,7 @@ namespace KAcEspecBD
             }
             #endregion
 
-            #region region failover
+            #region failover
             object rt;
             try
             {
@@ -256,7 +256,7 @@ namespace KAcEspecBD
                 mData[0] = "";
             }
 
-            #region region failover
+            #region failover
             try
             {
                 return com.AS_DataRequest(ProviderName, mData);
@@ -283,7 +283,7 @@ namespace KAcEspecBD
 
         public object AS_GetProviderNames()
         {
-            #region region failover
+            #region failover
             try
             {
                 return com.AS_GetProviderNames();
@@ -310,7 +310,7 @@ namespace KAcEspecBD
 
         public object AS_GetParams(string ProviderName, ref object OwnerData)
         {
-            #region region failover
+            #region failover
             try
             {
                 return com.AS_GetParams(ProviderName, ref OwnerData);
@@ -337,7 +337,7 @@ namespace KAcEspecBD
 
         public object AS_RowRequest(string ProviderName, object Row, int RequestType, ref object OwnerData)
         {
-            #region region failover
+            #region failover
             try
             {
                 return com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
@@ -368,7 +368,7 @@ namespace KAcEspecBD
         /// </summary>
         public void AS_Execute(string ProviderName, string CommandText, ref object Params, ref object OwnerData)
         {
-            #region region failover
+            #region failover
             try
             {
                 com.AS_Execute(ProviderName, CommandText, ref Params, ref OwnerData);
