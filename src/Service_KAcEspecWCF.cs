@@ -426,13 +426,13 @@ namespace KAcEspecBD
             }
             catch (System.ServiceModel.CommunicationException CommunicationException)
             {
-                p_data_out = (object)0;
+                p_data_out = 0;
                 p_txtError = CommunicationException.Message;
                 return 0;
             }
             catch (System.TimeoutException TimeoutException)
             {
-                p_data_out = (object)0;
+                p_data_out = 0;
                 p_txtError = TimeoutException.Message;
                 return 0;
             }
@@ -499,8 +499,7 @@ namespace KAcEspecBD
             #region failover
             try
             {
-                DateTime FechaServidor = com.BuscarFechaServidor();
-                return FechaServidor;
+                return com.BuscarFechaServidor();
             }
             catch (System.ServiceModel.FaultException FaultException)
             {
@@ -584,8 +583,7 @@ namespace KAcEspecBD
             try
             {
                 object[] mData = (object[])pDataIN;
-                int retorno = com.GenerarRMT(mData);
-                return retorno;
+                return com.GenerarRMT(mData);
             }
             catch (System.ServiceModel.FaultException FaultException)
             {
